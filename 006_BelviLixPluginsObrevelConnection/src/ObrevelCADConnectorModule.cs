@@ -1,0 +1,102 @@
+using BelviLix.Plugins.ConnectionModule;
+using BelviLix.Plugins.Models;
+using BelviLix.Plugins.Models.AHU;
+using BelviLix.Plugins.ViewModels;
+using System;
+using System.Collections.Generic;
+using System.Reflection;
+
+namespace BelviLix.Plugins.Obrevel.ConnectionModule
+{
+    public class ObrevelCADConnectorModule : Win32ConnectorModule
+    {
+        private bool revit;
+        public ObrevelCADConnectorModule(string dimensioningProgramName, List<Type> knownTypes, bool revitApplication)
+            : base("ObrevelCAD", knownTypes)
+        {
+            revit = revitApplication;
+        }
+
+        public virtual AhuProject OpenDimensioningSoftware(AhuProject projectIn, CustomerData customerData, BelviLix.Plugins.ViewModels.ConnectionMode mode, out bool? retVal)
+        {
+            string fc_InstalledVersionFolder = string.Empty;
+
+            // The folder is joined directly to the file name, so it needs a trailing separator.
+            BelviLix.Plugins.UI.Models.Registry.ReadString(customerData.RegistryFolder + "\\Any Version", "LastInstalledVersionFolder", ref fc_InstalledVersionFolder);
+            string programToOpen = fc_InstalledVersionFolder + "DnWin.exe";
+
+            return OpenDimensioningSoftware(projectIn, customerData, mode, out retVal, programToOpen);
+        }
+
+        protected override string GetArgumentsForDimensioningProgram(AhuProject projectIn, BelviLix.Plugins.ViewModels.ConnectionMode mode, string xmlFileName)
+        {
+            string file = string.Empty;
+            string arguments = string.Empty;
+            string supplySFP = string.Empty;
+            string supplyPressure = string.Empty;
+            string extSFP = string.Empty;
+            string extPressure = string.Empty;
+            char sep = '|';
+
+            // With no AHUs, a blank unit supplies the ID and name, so the arguments are still
+            // built.
+            PluginAhu ahu = new PluginAhu();
+
+
+            // let's send only first ahu. 
+            if (projectIn.Ahus.Count > 0)
+            {
+                ahu = projectIn.Ahus[0];
+                // Every AHU is scanned, so a later unit with a nonzero value replaces an earlier
+                // one; each argument ends up holding the last unit's nonzero value, even though
+                // product_code and ahu_id come from the first unit.
+                foreach (PluginAhu fan in projectIn.Ahus)
+                {
+                    FillIfHaveNoZeroValue(ref supplySFP, fan, "AirFlowSupply_ls");
+                    FillIfHaveNoZeroValue(ref supplyPressure, fan, "PressureDropSupply_Pa");
+                    FillIfHaveNoZeroValue(ref extSFP, fan, "AirFlowExtract_ls");
+                    FillIfHaveNoZeroValue(ref extPressure, fan, "PressureDropExtract_Pa");
+                }
+            }
+
+            arguments += revit ? "revitplugin" : "acadplugin";
+
+
+            arguments += sep + "version=" + Assembly.GetCallingAssembly().GetName().Version;
+
+            arguments += sep + "operation_type=";
+            // Any mode other than NewProduct is sent as "open", including Modify.
+            arguments += (mode == ViewModels.ConnectionMode.NewProduct) ? "new" : "open";
+            if (mode == ViewModels.ConnectionMode.Modify)
+            {
+                // The project file and product code are sent only in Modify mode; otherwise
+                // project_file stays empty.
+                file = ahu.ParentID;
+                arguments += sep + "product_code=" + ahu.Name;
+            }
+            arguments += sep + "supply_airflow=" + supplySFP;
+            arguments += sep + "supply_pressure_drop=" + supplyPressure;
+            arguments += sep + "extract_airflow=" + extSFP;
+            arguments += sep + "extract_pressure_drop=" + extPressure;
+            arguments += sep + "xml_file=" + xmlFileName;
+            arguments += sep + "project_file=" + file;
+            arguments += sep + "ahu_id=" + ahu.ID;
+            return arguments;
+
+        }
+
+        private void FillIfHaveNoZeroValue(ref string value, PluginAhu ahu, string propertyKey)
+        {
+            // Values within 0.001 of zero count as unset and leave the previous text in place, so
+            // an argument stays empty when no unit has a nonzero value.
+            if (Math.Abs(ahu.Properties.GetPropertyValue<double>(propertyKey)) > 0.001)
+            {
+                // The property is read a second time as a string so that it is passed on in its
+                // stored form rather than in a reformatted double.
+                value = ahu.Properties.GetPropertyValue<string>(propertyKey);
+            }
+        }
+
+
+    }
+}
