@@ -1,7 +1,6 @@
 using System;
 using System.Windows;
 using EO.WebBrowser;
-using EO.WebBrowser.DOM;
 
 namespace BelviLix.Plugins.Brinevan.ConnectionModule
 {
