@@ -22,7 +22,7 @@ namespace BelviLix.Plugins.Obrevel.ConnectionModule
             string fc_InstalledVersionFolder = string.Empty;
 
             // The folder is joined directly to the file name, so it needs a trailing separator.
-            BelviLix.Plugins.UI.Models.Registry.ReadString(customerData.RegistryFolder + "\\Any Version", "LastInstalledVersionFolder", ref fc_InstalledVersionFolder);
+            BelviLix.Plugins.UI.Models.Registry.ReadString(customerData.RegistryFolder + "\\Any Version", "LastInstalledVersionFolder", out fc_InstalledVersionFolder);
             string programToOpen = fc_InstalledVersionFolder + "DnWin.exe";
 
             return OpenDimensioningSoftware(projectIn, customerData, mode, out retVal, programToOpen);

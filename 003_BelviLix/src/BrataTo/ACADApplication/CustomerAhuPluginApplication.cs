@@ -108,13 +108,13 @@ namespace BrataTo.ACADApplication
                 bool ifCreateNotCalled = false;
                 // The base method reports through ifCreateNotCalled whether creation was skipped.
                 // That flag is passed on unchanged to the install dialog.
-                var project = this.CommandInsertAhu(out ifCreateNotCalled, this.CustomerData);
+                var project = this.CommandInsertAhu(ref ifCreateNotCalled, this.CustomerData);
 
                 //Open task bar and load AHUs
                 bool? newExeProcess = true;
                 // newExeProcess is overwritten by the out parameter, so its initial true value is
                 // never read.
-                var newProject = connectorModule.OpenDimensioningSoftware(project, this.CustomerData, ConnectionMode.Insert, out newExeProcess);
+                var newProject = connectorModule.OpenDimensioningSoftware(project, this.CustomerData, ConnectionMode.NewProduct, out newExeProcess);
                 // Stop without placing anything if the dimensioning software reported no new
                 // process (false or null), or returned no project or no units. Only a non-empty
                 // result reaches the install dialog.
@@ -209,9 +209,9 @@ namespace BrataTo.ACADApplication
 
                 //Open task bar and load AHUs
                 bool? newExeProcess = true;
-                // Edit mode opens the existing units in the dimensioning software. The result is
+                // Modify mode opens the existing units in the dimensioning software. The result is
                 // checked the same way as for Insert before the post-update step.
-                var newProject = connectorModule.OpenDimensioningSoftware(project, this.CustomerData, ConnectionMode.Edit, out newExeProcess);
+                var newProject = connectorModule.OpenDimensioningSoftware(project, this.CustomerData, ConnectionMode.Modify, out newExeProcess);
                 if ((newExeProcess == null) || (newExeProcess == false) || (newProject == null) || (newProject.Ahus == null) || (newProject.Ahus.Count == 0))
                 {
                     return;

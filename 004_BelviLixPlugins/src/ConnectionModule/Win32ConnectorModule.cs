@@ -1,0 +1,67 @@
+using System;
+using System.Collections.Generic;
+using System.Diagnostics;
+using System.IO;
+using System.Runtime.Serialization;
+using BelviLix.Plugins.Models;
+using BelviLix.Plugins.Models.AHU;
+using BelviLix.Plugins.ViewModels;
+
+namespace BelviLix.Plugins.ConnectionModule
+{
+    /// <summary>
+    /// Exchanges a project with a Windows dimensioning program through an XML file: the project is
+    /// written to the file, the program is started on it and waited for, and the project it wrote
+    /// back to the same file is read.
+    /// </summary>
+    public abstract class Win32ConnectorModule
+    {
+        private readonly string dimensioningProgramName;
+        private readonly List<Type> knownTypes;
+
+        protected Win32ConnectorModule(string dimensioningProgramName, List<Type> knownTypes)
+        {
+            this.dimensioningProgramName = dimensioningProgramName;
+            this.knownTypes = knownTypes;
+        }
+
+        protected abstract string GetArgumentsForDimensioningProgram(AhuProject projectIn, ConnectionMode mode, string xmlFileName);
+
+        /// <summary>
+        /// retVal is true once the program has run; the result is null when it wrote no project.
+        /// </summary>
+        protected AhuProject OpenDimensioningSoftware(AhuProject projectIn, CustomerData customerData, ConnectionMode mode, out bool? retVal, string programToOpen)
+        {
+            retVal = false;
+            if (!File.Exists(programToOpen))
+            {
+                throw new ApplicationException(this.dimensioningProgramName + " is not installed: " + programToOpen + " was not found.");
+            }
+
+            string folder = Path.Combine(Path.GetTempPath(), customerData.DataFolder);
+            Directory.CreateDirectory(folder);
+            string xmlFileName = Path.Combine(folder, customerData.SessionGuid + ".xml");
+            DataContractSerializer serializer = new DataContractSerializer(typeof(AhuProject), this.knownTypes);
+            using (FileStream stream = File.Create(xmlFileName))
+            {
+                serializer.WriteObject(stream, projectIn);
+            }
+
+            ProcessStartInfo startInfo = new ProcessStartInfo(programToOpen, "\"" + GetArgumentsForDimensioningProgram(projectIn, mode, xmlFileName) + "\"") { UseShellExecute = false };
+            using (Process process = Process.Start(startInfo))
+            {
+                process.WaitForExit();
+            }
+            retVal = true;
+
+            if (!File.Exists(xmlFileName) || new FileInfo(xmlFileName).Length == 0)
+            {
+                return null;
+            }
+            using (FileStream stream = File.OpenRead(xmlFileName))
+            {
+                return (AhuProject)serializer.ReadObject(stream);
+            }
+        }
+    }
+}

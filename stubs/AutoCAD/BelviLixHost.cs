@@ -1,0 +1,59 @@
+// Stand-in for the BelviLix host (an HVAC design program inside AutoCAD that is not available
+// here): its version, and its ducts and pipes in the drawing. A duct is a drawing object named
+// DUCT with the data System, AirFlow (l/s), PressureDrop (Pa) and Balanced; a pipe is a PIPE with
+// its circuit's data.
+using System;
+using System.Globalization;
+using Autodesk.AutoCAD.DatabaseServices;
+
+namespace MagiCom
+{
+    public static class MagiApplication
+    {
+        /// <summary>
+        /// The loaded BelviLix version as yyyymmdd00, or 0 when BelviLix is not loaded; the
+        /// BELVILIX_VERSION environment variable sets it.
+        /// </summary>
+        public static int Version { get; set; } = ReadVersion();
+
+        private static int ReadVersion()
+        {
+            int version;
+            return int.TryParse(Environment.GetEnvironmentVariable("BELVILIX_VERSION"), out version) ? version : 0;
+        }
+    }
+
+    public class Duct
+    {
+        public string Handle { get; set; }
+        public string System { get; set; }
+        public double AirFlow { get; set; }
+        public double PressureDrop { get; set; }
+        public bool Balanced { get; set; }
+
+        /// <summary>
+        /// The duct the drawing object is, or null when it is no duct.
+        /// </summary>
+        public static Duct FromObject(DrawingObject drawingObject)
+        {
+            if (drawingObject == null || drawingObject.Name != "DUCT")
+            {
+                return null;
+            }
+            return new Duct()
+            {
+                Handle = drawingObject.Handle,
+                System = Read(drawingObject, "System"),
+                AirFlow = double.Parse(Read(drawingObject, "AirFlow") ?? "0", CultureInfo.InvariantCulture),
+                PressureDrop = double.Parse(Read(drawingObject, "PressureDrop") ?? "0", CultureInfo.InvariantCulture),
+                Balanced = string.Equals(Read(drawingObject, "Balanced"), "true", StringComparison.OrdinalIgnoreCase)
+            };
+        }
+
+        private static string Read(DrawingObject drawingObject, string key)
+        {
+            string value;
+            return drawingObject.Data.TryGetValue(key, out value) ? value : null;
+        }
+    }
+}
