@@ -112,5 +112,15 @@ namespace Autodesk.AutoCAD.ApplicationServices
     public static class Application
     {
         public static DocumentCollection DocumentManager { get; } = new DocumentCollection();
+
+        public static List<string> LoadedMenus { get; } = new List<string>();
+
+        /// <summary>
+        /// Adds a partial menu file (CUIX) to the program's menus.
+        /// </summary>
+        public static void LoadPartialMenu(string fileName)
+        {
+            LoadedMenus.Add(fileName);
+        }
     }
 }

@@ -2,14 +2,15 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
-using System.Runtime.Serialization;
 using System.Windows;
 using Autodesk.AutoCAD.EditorInput;
 using BelviLix.Plugins.AutoCAD.BL;
 using BelviLix.Plugins.AutoCAD.BL.Utils;
 using BelviLix.Plugins.Models;
 using BelviLix.Plugins.Models.AHU;
+using BelviLix.Plugins.UI;
 using BelviLix.Plugins.UI.Views;
+using BelviLix.Plugins.ViewModels;
 
 namespace BelviLix.Plugins.AutoCAD
 {
@@ -71,11 +72,7 @@ namespace BelviLix.Plugins.AutoCAD
             {
                 return;
             }
-            AhuProject project;
-            using (FileStream stream = File.OpenRead(file.StringResult))
-            {
-                project = (AhuProject)new DataContractSerializer(typeof(AhuProject), knownTypes).ReadObject(stream);
-            }
+            AhuProject project = XmlSerializeUtils.DeserializeObject<AhuProject>(File.ReadAllText(file.StringResult), knownTypes);
             if ((project.Ahus != null) && (project.Ahus.Count > 0))
             {
                 ShowInstallDialog(false, customerData, project);
@@ -187,11 +184,11 @@ namespace BelviLix.Plugins.AutoCAD
 
         /// <summary>
         /// Lists the units; on OK each is placed at a point the user picks, with its data. The
-        /// units' systems are shown when validateSystems is true.
+        /// units' systems are shown, in the customer's colours, when validateSystems is true.
         /// </summary>
-        public void ShowInstallDialog(bool validateSystems, CustomerData customerData, AhuProject project)
+        public void ShowInstallDialog(bool validateSystems, CustomerData customerData, AhuProject project, InstallViewMode mode = InstallViewMode.Add)
         {
-            InstallView view = new InstallView(project, validateSystems) { Title = customerData.GetApplicationNameVersion() };
+            InstallView view = new InstallView(project, validateSystems, customerData) { Title = customerData.GetApplicationNameVersion() + " - " + mode };
             if (view.ShowDialog() != true)
             {
                 return;

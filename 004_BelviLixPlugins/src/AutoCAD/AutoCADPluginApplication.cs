@@ -48,8 +48,16 @@ namespace BelviLix.Plugins.AutoCAD
             get { return Application.DocumentManager.MdiActiveDocument.Drawing; }
         }
 
+        /// <summary>
+        /// Loads the customer's menu file when it is beside the plug-in.
+        /// </summary>
         public virtual void Initialize()
         {
+            string menuFile = Path.Combine(Path.GetDirectoryName(GetType().Assembly.Location), this.CustomerData?.MenuFile ?? string.Empty);
+            if (!string.IsNullOrEmpty(this.CustomerData?.MenuFile) && File.Exists(menuFile))
+            {
+                Application.LoadPartialMenu(menuFile);
+            }
             this.Log.Info(this.PluginName + " loaded.");
         }
 

@@ -2,9 +2,9 @@ using System;
 using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
-using System.Runtime.Serialization;
 using BelviLix.Plugins.Models;
 using BelviLix.Plugins.Models.AHU;
+using BelviLix.Plugins.UI;
 using BelviLix.Plugins.ViewModels;
 
 namespace BelviLix.Plugins.ConnectionModule
@@ -41,11 +41,7 @@ namespace BelviLix.Plugins.ConnectionModule
             string folder = Path.Combine(Path.GetTempPath(), customerData.DataFolder);
             Directory.CreateDirectory(folder);
             string xmlFileName = Path.Combine(folder, customerData.SessionGuid + ".xml");
-            DataContractSerializer serializer = new DataContractSerializer(typeof(AhuProject), this.knownTypes);
-            using (FileStream stream = File.Create(xmlFileName))
-            {
-                serializer.WriteObject(stream, projectIn);
-            }
+            File.WriteAllText(xmlFileName, XmlSerializeUtils.SerializeObject(projectIn, this.knownTypes));
 
             ProcessStartInfo startInfo = new ProcessStartInfo(programToOpen, "\"" + GetArgumentsForDimensioningProgram(projectIn, mode, xmlFileName) + "\"") { UseShellExecute = false };
             using (Process process = Process.Start(startInfo))
@@ -58,10 +54,7 @@ namespace BelviLix.Plugins.ConnectionModule
             {
                 return null;
             }
-            using (FileStream stream = File.OpenRead(xmlFileName))
-            {
-                return (AhuProject)serializer.ReadObject(stream);
-            }
+            return XmlSerializeUtils.DeserializeObject<AhuProject>(File.ReadAllText(xmlFileName), this.knownTypes);
         }
     }
 }

@@ -3,6 +3,8 @@ using System.Collections.Generic;
 using System.Drawing;
 using System.Reflection;
 using System.Runtime.CompilerServices;
+using Color = System.Windows.Media.Color;
+using BelviLix.Plugins.UI.Models;
 
 namespace BelviLix.Plugins.Models
 {
@@ -24,6 +26,26 @@ namespace BelviLix.Plugins.Models
         public string XMLDownloadUrl { get; set; }
         public string WebApplicationUrl { get; set; }
         public Guid SessionGuid { get; set; }
+        public string ApiUrl { get; set; }
+
+        /// <summary>
+        /// The key under HKEY_LOCAL_MACHINE whose values may replace the configurator addresses.
+        /// </summary>
+        public string PluginRegistryKey { get; set; }
+        public string ConfiguratorWebAppUrlRegValue { get; set; }
+        public string ConfiguratorApiUrlRegValue { get; set; }
+
+        /// <summary>
+        /// The install dialog's arrow images, files beside the plug-in, and colours of the systems.
+        /// </summary>
+        public string ArrowRightSupply { get; set; }
+        public string ArrowRightOutdoor { get; set; }
+        public string ArrowRightExhaust { get; set; }
+        public string ArrowRightExtract { get; set; }
+        public Color SupplySystemColor { get; set; }
+        public Color OutdoorSystemColor { get; set; }
+        public Color ExhaustSystemColor { get; set; }
+        public Color ExtractSystemColor { get; set; }
 
         /// <summary>
         /// The version is the calling plug-in's assembly version.
@@ -40,6 +62,22 @@ namespace BelviLix.Plugins.Models
                 MenuFile = menuFile,
                 Version = Assembly.GetCallingAssembly().GetName().Version
             };
+        }
+
+        public string GetConfiguratorUrl(string defaultUrl)
+        {
+            return ReadPluginRegistryValue(this.ConfiguratorWebAppUrlRegValue, defaultUrl);
+        }
+
+        public string GetApiUrl(string defaultUrl)
+        {
+            return ReadPluginRegistryValue(this.ConfiguratorApiUrlRegValue, defaultUrl);
+        }
+
+        private string ReadPluginRegistryValue(string valueName, string defaultValue)
+        {
+            string value;
+            return Registry.ReadString("HKEY_LOCAL_MACHINE\\" + this.PluginRegistryKey, valueName, out value) ? value : defaultValue;
         }
 
         public string GetApplicationNameVersion()

@@ -1,4 +1,7 @@
+using System;
+using System.Collections.Generic;
 using System.IO;
+using System.Runtime.Serialization;
 using System.Xml.Serialization;
 
 namespace BelviLix.Plugins.UI
@@ -25,6 +28,29 @@ namespace BelviLix.Plugins.UI
             using (StringReader reader = new StringReader(xml))
             {
                 return (T)new XmlSerializer(typeof(T)).Deserialize(reader);
+            }
+        }
+
+        /// <summary>
+        /// Data contract XML with the known types, as the dimensioning programs' projects are kept.
+        /// </summary>
+        public static string SerializeObject<T>(T value, List<Type> knownTypes)
+        {
+            using (StringWriter writer = new StringWriter())
+            {
+                using (System.Xml.XmlWriter xmlWriter = System.Xml.XmlWriter.Create(writer))
+                {
+                    new DataContractSerializer(typeof(T), knownTypes).WriteObject(xmlWriter, value);
+                }
+                return writer.ToString();
+            }
+        }
+
+        public static T DeserializeObject<T>(string xml, List<Type> knownTypes)
+        {
+            using (System.Xml.XmlReader reader = System.Xml.XmlReader.Create(new StringReader(xml)))
+            {
+                return (T)new DataContractSerializer(typeof(T), knownTypes).ReadObject(reader);
             }
         }
     }

@@ -6,6 +6,16 @@ namespace BelviLix.Plugins.ViewModels
     public enum ConnectionMode
     {
         NewProduct,
-        Modify
+        Modify,
+        DimensioningFromAutoCAD,
+        UpdateFromAutoCAD
+    }
+
+    /// <summary>
+    /// What the install dialog does with the units it lists.
+    /// </summary>
+    public enum InstallViewMode
+    {
+        Add
     }
 }

@@ -34,8 +34,17 @@ namespace AcadHost
             };
             Assembly plugin = Assembly.LoadFrom(args[0]);
             Type applicationType = plugin.GetTypes().First(type => typeof(IExtensionApplication).IsAssignableFrom(type) && !type.IsAbstract);
-            IExtensionApplication application = (IExtensionApplication)Activator.CreateInstance(applicationType);
-            application.Initialize();
+            IExtensionApplication application;
+            try
+            {
+                application = (IExtensionApplication)Activator.CreateInstance(applicationType);
+                application.Initialize();
+            }
+            catch (Exception ex)
+            {
+                Console.WriteLine("Loading {0} failed: {1}", applicationType.FullName, (ex.InnerException ?? ex).Message);
+                return 1;
+            }
             foreach (RibbonTab tab in ComponentManager.Ribbon.Tabs)
             {
                 foreach (RibbonPanel panel in tab.Panels)
