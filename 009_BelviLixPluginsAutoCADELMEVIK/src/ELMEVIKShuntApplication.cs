@@ -1,6 +1,6 @@
 using Autodesk.AutoCAD.Runtime;
 using BelviLix.Plugins.Models;
-using BelviLix.Plugins.Products.AutoCAD;
+using BelviLix.Plugins.AutoCAD.Shunt;
 using BelviLix.Plugins.ELMEVIK.ConnectionModule;
 using System;
 using System.Collections.Generic;
@@ -11,7 +11,7 @@ namespace BelviLix.Plugins.AutoCAD.ELMEVIK
     /// Class containing entrance methods for BelviLix Shunt ELMEVIK Plugin in AutoCAD.
     /// Main class for the ELMEVIK Shunt plugin.
     /// </summary>
-    public class ELMEVIKShuntApplication : Products.AutoCAD.Shunt.ShuntACADApplication, IExtensionApplication
+    public class ELMEVIKShuntApplication : ShuntACADApplication, IExtensionApplication
     {
         /// <summary>
         /// Used both as the base application name and as the XRecord application name for customer

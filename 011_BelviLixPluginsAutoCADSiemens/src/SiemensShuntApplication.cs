@@ -1,7 +1,6 @@
 using Autodesk.AutoCAD.Runtime;
 
 using BelviLix.Plugins.AutoCAD.Shunt;
-using BelviLix.Plugins.Application.Shunt;
 using BelviLix.Plugins.Models;
 using BelviLix.Plugins.Siemens.CM;
 using System;

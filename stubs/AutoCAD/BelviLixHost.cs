@@ -1,7 +1,8 @@
 // Stand-in for the BelviLix host (an HVAC design program inside AutoCAD that is not available
 // here): its version, and its ducts and pipes in the drawing. A duct is a drawing object named
-// DUCT with the data System, AirFlow (l/s), PressureDrop (Pa) and Balanced; a pipe is a PIPE with
-// its circuit's data.
+// DUCT with the data System, AirFlow (l/s), PressureDrop (Pa) and Balanced; a pipe of a shunt
+// circuit is a PIPE with System, Flow (l/s), SupplyTemperature and ReturnTemperature (C) and
+// Pressure (kPa: the driving pressure on a primary circuit, the pressure drop on a secondary one).
 using System;
 using System.Globalization;
 using Autodesk.AutoCAD.DatabaseServices;
@@ -44,16 +45,51 @@ namespace MagiCom
             {
                 Handle = drawingObject.Handle,
                 System = Read(drawingObject, "System"),
-                AirFlow = double.Parse(Read(drawingObject, "AirFlow") ?? "0", CultureInfo.InvariantCulture),
-                PressureDrop = double.Parse(Read(drawingObject, "PressureDrop") ?? "0", CultureInfo.InvariantCulture),
+                AirFlow = ReadNumber(drawingObject, "AirFlow"),
+                PressureDrop = ReadNumber(drawingObject, "PressureDrop"),
                 Balanced = string.Equals(Read(drawingObject, "Balanced"), "true", StringComparison.OrdinalIgnoreCase)
             };
         }
 
-        private static string Read(DrawingObject drawingObject, string key)
+        internal static string Read(DrawingObject drawingObject, string key)
         {
             string value;
             return drawingObject.Data.TryGetValue(key, out value) ? value : null;
+        }
+
+        internal static double ReadNumber(DrawingObject drawingObject, string key)
+        {
+            return double.Parse(Read(drawingObject, key) ?? "0", CultureInfo.InvariantCulture);
+        }
+    }
+
+    public class Pipe
+    {
+        public string Handle { get; set; }
+        public string System { get; set; }
+        public double Flow { get; set; }
+        public double SupplyTemperature { get; set; }
+        public double ReturnTemperature { get; set; }
+        public double Pressure { get; set; }
+
+        /// <summary>
+        /// The pipe the drawing object is, or null when it is no pipe.
+        /// </summary>
+        public static Pipe FromObject(DrawingObject drawingObject)
+        {
+            if (drawingObject == null || drawingObject.Name != "PIPE")
+            {
+                return null;
+            }
+            return new Pipe()
+            {
+                Handle = drawingObject.Handle,
+                System = Duct.Read(drawingObject, "System"),
+                Flow = Duct.ReadNumber(drawingObject, "Flow"),
+                SupplyTemperature = Duct.ReadNumber(drawingObject, "SupplyTemperature"),
+                ReturnTemperature = Duct.ReadNumber(drawingObject, "ReturnTemperature"),
+                Pressure = Duct.ReadNumber(drawingObject, "Pressure")
+            };
         }
     }
 }

@@ -84,7 +84,8 @@ namespace BelviLix.Plugins.AutoCAD
 
         /// <summary>
         /// Puts one button per command on the BelviLix Plugins tab, in a panel per group (the
-        /// plug-in's own panel when the command has none); a panel built before is replaced.
+        /// module's or plug-in's own panel when the command has none); a panel built before is
+        /// replaced.
         /// </summary>
         public void CreateRibbonPanel(IEnumerable<RibbonCommandData> commands)
         {
@@ -92,7 +93,7 @@ namespace BelviLix.Plugins.AutoCAD
             List<string> rebuilt = new List<string>();
             foreach (RibbonCommandData command in commands)
             {
-                string title = command.Group ?? this.PluginName;
+                string title = command.Group ?? (string.IsNullOrEmpty(this.CustomerData?.ModuleName) ? this.PluginName : this.CustomerData.ModuleName);
                 if (!rebuilt.Contains(title))
                 {
                     tab.Panels.RemoveAll(existing => existing.Title == title);

@@ -29,6 +29,12 @@ namespace BelviLix.Plugins.Models
         public string ApiUrl { get; set; }
 
         /// <summary>
+        /// The name a shunt plug-in keeps its units' data under, and the manufacturer's id.
+        /// </summary>
+        public string XRecordApplicationName { get; set; }
+        public string ManufacturerId { get; set; }
+
+        /// <summary>
         /// The key under HKEY_LOCAL_MACHINE whose values may replace the configurator addresses.
         /// </summary>
         public string PluginRegistryKey { get; set; }
