@@ -25,6 +25,7 @@ namespace BelviLix.Plugins.Models
         public List<CommandData> Commands { get; } = new List<CommandData>();
         public string XMLDownloadUrl { get; set; }
         public string WebApplicationUrl { get; set; }
+        public string LogOutAddress { get; set; }
         public Guid SessionGuid { get; set; }
         public string ApiUrl { get; set; }
 

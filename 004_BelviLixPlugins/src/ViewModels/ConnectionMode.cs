@@ -8,7 +8,8 @@ namespace BelviLix.Plugins.ViewModels
         NewProduct,
         Modify,
         DimensioningFromAutoCAD,
-        UpdateFromAutoCAD
+        UpdateFromAutoCAD,
+        IFC
     }
 
     /// <summary>
