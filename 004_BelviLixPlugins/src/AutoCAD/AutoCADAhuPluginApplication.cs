@@ -95,7 +95,7 @@ namespace BelviLix.Plugins.AutoCAD
             {
                 return null;
             }
-            ahus.RemoveAll(ahu => !((BelviLixAhu)ahu).IsConnectedToDucts() || !((BelviLixAhu)ahu).IsCalculated());
+            ahus.RemoveAll(ahu => !IsOnBalancedDucts((BelviLixAhu)ahu));
             if (ahus.Count == 0)
             {
                 MessageBox.Show("No " + customerData.Customer + " air handling unit connected to balanced ducts was selected.", customerData.GetApplicationNameVersion());
@@ -117,7 +117,7 @@ namespace BelviLix.Plugins.AutoCAD
         /// </summary>
         public bool? ValidateAhu(AhuProject project, CustomerData customerData)
         {
-            List<string> warnings = project.Ahus.Where(ahu => ahu.IsConnectedToDucts() && ahu.IsCalculated()).SelectMany(ahu => ahu.Validate(customerData)).ToList();
+            List<string> warnings = project.Ahus.Where(IsOnBalancedDucts).SelectMany(ahu => ahu.Validate(customerData)).ToList();
             if (warnings.Count == 0)
             {
                 return null;
@@ -149,8 +149,16 @@ namespace BelviLix.Plugins.AutoCAD
             {
                 return null;
             }
-            project.Ahus.FindAll(ahu => ahu.IsConnectedToDucts() && ahu.IsCalculated()).ForEach(ahu => ahu.UpdateFromDucts());
+            project.Ahus.FindAll(IsOnBalancedDucts).ForEach(ahu => ahu.UpdateFromDucts());
             return project;
+        }
+
+        /// <summary>
+        /// Only a unit connected to balanced ducts can be compared with them or take their values.
+        /// </summary>
+        private static bool IsOnBalancedDucts(BelviLixAhu ahu)
+        {
+            return ahu.IsConnectedToDucts() && ahu.IsCalculated();
         }
 
         /// <summary>

@@ -24,7 +24,7 @@ namespace BelviLix.Plugins.AutoCAD
         protected AutoCADPluginApplication(string pluginName, string loggingConfigurationFileName)
         {
             this.PluginName = pluginName;
-            FileInfo configuration = new FileInfo(Path.Combine(Path.GetDirectoryName(GetType().Assembly.Location), loggingConfigurationFileName));
+            FileInfo configuration = new FileInfo(Path.Combine(this.PluginFolder, loggingConfigurationFileName));
             if (configuration.Exists)
             {
                 XmlConfigurator.ConfigureAndWatch(LogManager.GetRepository(GetType().Assembly), configuration);
@@ -35,6 +35,14 @@ namespace BelviLix.Plugins.AutoCAD
         public string PluginName { get; private set; }
 
         public CustomerData CustomerData { get; set; }
+
+        /// <summary>
+        /// The folder the plug-in's assembly was loaded from.
+        /// </summary>
+        protected string PluginFolder
+        {
+            get { return Path.GetDirectoryName(GetType().Assembly.Location); }
+        }
 
         protected ILog Log { get; private set; }
 
@@ -53,8 +61,8 @@ namespace BelviLix.Plugins.AutoCAD
         /// </summary>
         public virtual void Initialize()
         {
-            string menuFile = Path.Combine(Path.GetDirectoryName(GetType().Assembly.Location), this.CustomerData?.MenuFile ?? string.Empty);
-            if (!string.IsNullOrEmpty(this.CustomerData?.MenuFile) && File.Exists(menuFile))
+            string menuFile = string.IsNullOrEmpty(this.CustomerData?.MenuFile) ? null : Path.Combine(this.PluginFolder, this.CustomerData.MenuFile);
+            if ((menuFile != null) && File.Exists(menuFile))
             {
                 Application.LoadPartialMenu(menuFile);
             }

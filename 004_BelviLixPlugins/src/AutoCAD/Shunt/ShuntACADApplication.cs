@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Reflection;
 using Autodesk.AutoCAD.DatabaseServices;
 using Autodesk.AutoCAD.EditorInput;
@@ -75,7 +76,7 @@ namespace BelviLix.Plugins.AutoCAD.Shunt
         {
             Run(() =>
             {
-                KeyValuePair<DrawingObject, ShuntUnit> selected = SelectShunts(prompt).Find(symbol => true);
+                KeyValuePair<DrawingObject, ShuntUnit> selected = SelectShunts(prompt).FirstOrDefault();
                 if (selected.Key == null)
                 {
                     return;
@@ -96,7 +97,7 @@ namespace BelviLix.Plugins.AutoCAD.Shunt
         {
             Run(() =>
             {
-                KeyValuePair<DrawingObject, ShuntUnit> selected = SelectShunts(prompt).Find(symbol => true);
+                KeyValuePair<DrawingObject, ShuntUnit> selected = SelectShunts(prompt).FirstOrDefault();
                 if (selected.Key == null)
                 {
                     return;
@@ -146,7 +147,7 @@ namespace BelviLix.Plugins.AutoCAD.Shunt
         {
             Run(() =>
             {
-                KeyValuePair<DrawingObject, ShuntUnit> selected = SelectShunts(prompt).Find(symbol => true);
+                KeyValuePair<DrawingObject, ShuntUnit> selected = SelectShunts(prompt).FirstOrDefault();
                 if (selected.Key != null)
                 {
                     selected.Value.Mirror();
@@ -159,7 +160,7 @@ namespace BelviLix.Plugins.AutoCAD.Shunt
         {
             Run(() =>
             {
-                KeyValuePair<DrawingObject, ShuntUnit> selected = SelectShunts(prompt).Find(symbol => true);
+                KeyValuePair<DrawingObject, ShuntUnit> selected = SelectShunts(prompt).FirstOrDefault();
                 if (selected.Key != null)
                 {
                     new ShuntDataView() { Title = this.CustomerData.GetApplicationNameVersion(), DataContext = selected.Value }.ShowDialog();
