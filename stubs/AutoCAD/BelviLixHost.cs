@@ -12,8 +12,8 @@ namespace MagiCom
     public static class MagiApplication
     {
         /// <summary>
-        /// The loaded BelviLix version as yyyymmdd00, or 0 when BelviLix is not loaded; the
-        /// BELVILIX_VERSION environment variable sets it.
+        /// The loaded BelviLix version as yyyymmdd (such as 20130400), or 0 when BelviLix is not
+        /// loaded; the BELVILIX_VERSION environment variable sets it.
         /// </summary>
         public static int Version { get; set; } = ReadVersion();
 

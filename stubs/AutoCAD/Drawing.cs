@@ -7,6 +7,7 @@ using System.IO;
 using System.Linq;
 using Autodesk.AutoCAD.EditorInput;
 using Autodesk.AutoCAD.Geometry;
+using MagiCom;
 
 namespace Autodesk.AutoCAD.Geometry
 {
@@ -63,6 +64,11 @@ namespace Autodesk.AutoCAD.DatabaseServices
         {
             DrawingObject drawingObject = new DrawingObject() { Handle = (nextHandle++).ToString("X"), Name = name, Position = position };
             Objects.Add(drawingObject);
+            if (name == "AHU")
+            {
+                // BelviLix connects a placed air handling unit to the ducts picked for it.
+                drawingObject.Data["Ducts"] = string.Join(",", ApplicationServices.Application.DocumentManager.MdiActiveDocument.Editor.LastSelection.Where(handle => Duct.FromObject(Find(handle)) != null));
+            }
             return drawingObject;
         }
 

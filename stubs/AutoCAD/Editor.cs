@@ -46,6 +46,11 @@ namespace Autodesk.AutoCAD.EditorInput
             output = output_;
         }
 
+        /// <summary>
+        /// The handles of the last selection; empty when it was cancelled.
+        /// </summary>
+        internal List<string> LastSelection { get; private set; } = new List<string>();
+
         public void WriteMessage(string message)
         {
             output.Write(message);
@@ -57,11 +62,12 @@ namespace Autodesk.AutoCAD.EditorInput
         public PromptSelectionResult GetSelection(string message)
         {
             string answer = Ask(message);
+            LastSelection = (answer == null) ? new List<string>() : answer.Split(new[] { ' ', ',' }, StringSplitOptions.RemoveEmptyEntries).ToList();
             if (answer == null)
             {
                 return new PromptSelectionResult() { Status = PromptStatus.Cancel };
             }
-            return new PromptSelectionResult() { Status = PromptStatus.OK, Handles = answer.Split(new[] { ' ', ',' }, StringSplitOptions.RemoveEmptyEntries).ToList() };
+            return new PromptSelectionResult() { Status = PromptStatus.OK, Handles = LastSelection };
         }
 
         /// <summary>

@@ -113,23 +113,29 @@ namespace BelviLix.Plugins.AutoCAD
 
         /// <summary>
         /// Shows the warnings of the units connected to balanced ducts: true when the user chooses
-        /// Update, false on Cancel, null when there is no warning.
+        /// Update, and those units then take the ducts' current airflows and pressure drops; false
+        /// on Cancel, null when there is no warning.
         /// </summary>
         public bool? ValidateAhu(AhuProject project, CustomerData customerData)
         {
-            List<string> warnings = project.Ahus.Where(IsOnBalancedDucts).SelectMany(ahu => ahu.Validate(customerData)).ToList();
+            List<PluginAhu> ahusOnDucts = project.Ahus.Where(IsOnBalancedDucts).ToList();
+            List<string> warnings = ahusOnDucts.SelectMany(ahu => ahu.Validate(customerData)).ToList();
             if (warnings.Count == 0)
             {
                 return null;
             }
             WarningView view = new WarningView() { Title = customerData.GetApplicationNameVersion(), DataContext = string.Join("\n\n", warnings) };
-            return view.ShowDialog() == true;
+            if (view.ShowDialog() != true)
+            {
+                return false;
+            }
+            ahusOnDucts.ForEach(ahu => ahu.UpdateFromDucts());
+            return true;
         }
 
         /// <summary>
         /// The units to send for updating: the ones given, else the one the user selects, which is
-        /// validated first when validate is true. Units on balanced ducts take the ducts' current
-        /// airflows and pressure drops. Null when there is nothing to update.
+        /// validated first when validate is true. Null when there is nothing to update.
         /// </summary>
         public AhuProject CommandUpdateAhu(List<BaseBelviLixAhu> ahusToUpdate, CustomerData customerData, bool validate = true)
         {
@@ -149,7 +155,6 @@ namespace BelviLix.Plugins.AutoCAD
             {
                 return null;
             }
-            project.Ahus.FindAll(IsOnBalancedDucts).ForEach(ahu => ahu.UpdateFromDucts());
             return project;
         }
 
@@ -196,7 +201,7 @@ namespace BelviLix.Plugins.AutoCAD
         /// </summary>
         public void ShowInstallDialog(bool validateSystems, CustomerData customerData, AhuProject project, InstallViewMode mode = InstallViewMode.Add)
         {
-            InstallView view = new InstallView(project, validateSystems, customerData) { Title = customerData.GetApplicationNameVersion() + " - " + mode };
+            InstallView view = new InstallView(project, validateSystems, customerData, this.PluginFolder) { Title = customerData.GetApplicationNameVersion() + " - " + mode };
             if (view.ShowDialog() != true)
             {
                 return;

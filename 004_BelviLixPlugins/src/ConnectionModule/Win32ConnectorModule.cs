@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
+using System.Text;
 using BelviLix.Plugins.Models;
 using BelviLix.Plugins.Models.AHU;
 using BelviLix.Plugins.UI;
@@ -28,7 +29,7 @@ namespace BelviLix.Plugins.ConnectionModule
         protected abstract string GetArgumentsForDimensioningProgram(AhuProject projectIn, ConnectionMode mode, string xmlFileName);
 
         /// <summary>
-        /// retVal is true once the program has run; the result is null when it wrote no project.
+        /// retVal is true once the program has run; the result is null when it wrote no project back.
         /// </summary>
         protected AhuProject OpenDimensioningSoftware(AhuProject projectIn, CustomerData customerData, ConnectionMode mode, out bool? retVal, string programToOpen)
         {
@@ -41,7 +42,8 @@ namespace BelviLix.Plugins.ConnectionModule
             string folder = Path.Combine(Path.GetTempPath(), customerData.DataFolder);
             Directory.CreateDirectory(folder);
             string xmlFileName = Path.Combine(folder, customerData.SessionGuid + ".xml");
-            File.WriteAllText(xmlFileName, XmlSerializeUtils.SerializeObject(projectIn, this.knownTypes));
+            File.WriteAllText(xmlFileName, XmlSerializeUtils.SerializeObject(projectIn, this.knownTypes), Encoding.Unicode);
+            DateTime written = File.GetLastWriteTimeUtc(xmlFileName);
 
             ProcessStartInfo startInfo = new ProcessStartInfo(programToOpen, "\"" + GetArgumentsForDimensioningProgram(projectIn, mode, xmlFileName) + "\"") { UseShellExecute = false };
             using (Process process = Process.Start(startInfo))
@@ -50,7 +52,7 @@ namespace BelviLix.Plugins.ConnectionModule
             }
             retVal = true;
 
-            if (!File.Exists(xmlFileName) || new FileInfo(xmlFileName).Length == 0)
+            if (!File.Exists(xmlFileName) || File.GetLastWriteTimeUtc(xmlFileName) == written)
             {
                 return null;
             }

@@ -64,6 +64,7 @@ namespace BelviLix.Plugins.AutoCAD.Shunt
                 PromptPointResult point = this.Editor.GetPoint("Pick the insertion point of the shunt unit");
                 if (point.Status == PromptStatus.OK)
                 {
+                    shunt.PluginVersion = pluginVersion.ToString();
                     WriteShunt(this.Drawing.Add(ShuntObjectName, point.Value), shunt, primary.PipeHandle, secondary.PipeHandle);
                 }
             });
@@ -84,14 +85,14 @@ namespace BelviLix.Plugins.AutoCAD.Shunt
                 PromptPointResult point = this.Editor.GetPoint("Pick the insertion point of the copy");
                 if (point.Status == PromptStatus.OK)
                 {
-                    DrawingObject copy = this.Drawing.Add(ShuntObjectName, point.Value);
-                    copy.Data[this.CustomerData.XRecordApplicationName] = selected.Key.Data[this.CustomerData.XRecordApplicationName];
+                    WriteShunt(this.Drawing.Add(ShuntObjectName, point.Value), selected.Value, selected.Value.PrimaryCircuit.PipeHandle, selected.Value.SecondaryCircuit.PipeHandle);
                 }
             });
         }
 
         /// <summary>
-        /// Sends the unit, with its circuits as the drawing now has them, for an update.
+        /// Sends the unit, with its circuits as the drawing now has them and the plug-in version,
+        /// for an update.
         /// </summary>
         public void CommandUpdate(Version pluginVersion, string prompt)
         {
@@ -103,9 +104,11 @@ namespace BelviLix.Plugins.AutoCAD.Shunt
                     return;
                 }
                 RefreshCircuits(selected.Value);
+                selected.Value.PluginVersion = pluginVersion.ToString();
                 ShuntUnit updated = this.ShuntConnModule.StartUpdateOperation(pluginVersion, this.CustomerData.ApplicationName, selected.Value);
                 if (updated != null)
                 {
+                    updated.PluginVersion = pluginVersion.ToString();
                     WriteShunt(selected.Key, updated, selected.Value.PrimaryCircuit?.PipeHandle, selected.Value.SecondaryCircuit?.PipeHandle);
                 }
             });

@@ -15,8 +15,11 @@ namespace BelviLix.Plugins.UI.Views
     /// </summary>
     public partial class InstallView : Window
     {
-        public InstallView(AhuProject project, bool showSystems, CustomerData customerData)
+        private readonly string pluginFolder;
+
+        public InstallView(AhuProject project, bool showSystems, CustomerData customerData, string pluginFolder)
         {
+            this.pluginFolder = pluginFolder;
             InitializeComponent();
             UnitList.ItemsSource = project.Ahus;
             SystemList.Visibility = showSystems ? Visibility.Visible : Visibility.Collapsed;
@@ -30,12 +33,12 @@ namespace BelviLix.Plugins.UI.Views
         }
 
         /// <summary>
-        /// One system of a unit; the arrow is an image file beside the plug-in, left out when
+        /// One system of a unit; the arrow is an image file in the plug-in's folder, left out when
         /// missing.
         /// </summary>
-        private static object SystemRow(PluginAhu ahu, string system, Color color, string arrow, string airFlowKey, string pressureDropKey)
+        private object SystemRow(PluginAhu ahu, string system, Color color, string arrow, string airFlowKey, string pressureDropKey)
         {
-            string arrowFile = Path.Combine(Path.GetDirectoryName(typeof(InstallView).Assembly.Location), arrow ?? string.Empty);
+            string arrowFile = Path.Combine(this.pluginFolder, arrow ?? string.Empty);
             return new
             {
                 Unit = ahu.Name,

@@ -23,7 +23,7 @@ namespace BelviLix.Plugins.AutoCAD.BL.Utils
         }
 
         /// <summary>
-        /// True when BelviLix is loaded in at least the given version (yyyymmdd00).
+        /// True when BelviLix is loaded in at least the given version (yyyymmdd, such as 20130400).
         /// </summary>
         public bool IsBelviLixLoaded(int version)
         {
