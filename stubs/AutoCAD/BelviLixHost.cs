@@ -15,7 +15,7 @@ namespace MagiCom
         /// The loaded BelviLix version as yyyymmdd (such as 20130400), or 0 when BelviLix is not
         /// loaded; the BELVILIX_VERSION environment variable sets it.
         /// </summary>
-        public static int Version { get; set; } = ReadVersion();
+        public static int Version { get; } = ReadVersion();
 
         private static int ReadVersion()
         {
@@ -65,7 +65,6 @@ namespace MagiCom
 
     public class Pipe
     {
-        public string Handle { get; set; }
         public string System { get; set; }
         public double Flow { get; set; }
         public double SupplyTemperature { get; set; }
@@ -83,7 +82,6 @@ namespace MagiCom
             }
             return new Pipe()
             {
-                Handle = drawingObject.Handle,
                 System = Duct.Read(drawingObject, "System"),
                 Flow = Duct.ReadNumber(drawingObject, "Flow"),
                 SupplyTemperature = Duct.ReadNumber(drawingObject, "SupplyTemperature"),

@@ -24,11 +24,6 @@ namespace Autodesk.AutoCAD.Geometry
         public double Y { get; }
         public double Z { get; }
 
-        public override string ToString()
-        {
-            return string.Format(CultureInfo.InvariantCulture, "{0},{1},{2}", X, Y, Z);
-        }
-
         /// <summary>
         /// Reads "x,y[,z]"; throws when that is not what the text holds.
         /// </summary>
@@ -77,11 +72,6 @@ namespace Autodesk.AutoCAD.DatabaseServices
             return Objects.Find(drawingObject => string.Equals(drawingObject.Handle, handle, StringComparison.OrdinalIgnoreCase));
         }
 
-        public bool Remove(string handle)
-        {
-            return Objects.RemoveAll(drawingObject => string.Equals(drawingObject.Handle, handle, StringComparison.OrdinalIgnoreCase)) > 0;
-        }
-
         /// <summary>
         /// Reads a drawing file: one object a line, "NAME x,y,z key=value key=value ...".
         /// </summary>
@@ -107,7 +97,6 @@ namespace Autodesk.AutoCAD.ApplicationServices
     {
         public Editor Editor { get; } = new Editor(Console.In, Console.Out);
         public DatabaseServices.Drawing Drawing { get; } = new DatabaseServices.Drawing();
-        public string Name { get; set; } = "Drawing1.dwg";
     }
 
     public class DocumentCollection

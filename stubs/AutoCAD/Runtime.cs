@@ -8,7 +8,6 @@ namespace Autodesk.AutoCAD.Runtime
     public enum CommandFlags
     {
         Modal = 0,
-        Transparent = 1,
         UsePickSet = 2,
         Session = 4,
         NoBlockEditor = 8

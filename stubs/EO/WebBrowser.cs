@@ -27,12 +27,6 @@ namespace EO.WebBrowser
 
     public class JSExtInvokeArgs : EventArgs
     {
-        public JSExtInvokeArgs(string functionName, object[] arguments)
-        {
-            FunctionName = functionName;
-            Arguments = arguments;
-        }
-
         public string FunctionName { get; private set; }
 
         public object Arguments { get; private set; }
@@ -83,16 +77,9 @@ namespace EO.WebEngine
 {
     public class Engine
     {
-        private Engine(string name)
-        {
-            Name = name;
-        }
-
-        public string Name { get; private set; }
-
         public static Engine Create(string name)
         {
-            return new Engine(name);
+            return new Engine();
         }
     }
 }

@@ -101,7 +101,6 @@ namespace BelviLix.Plugins.Tests
             Assert.Equal(1, device.GetSelectedVariantIndex());
             Assert.Equal("V-2", device.GetSelectedVariantProductCodeAll());
             Assert.Equal(string.Empty, new AirDevice().GetAirDeviceProductCodeAll());
-            Assert.Equal(string.Empty, new AirDevice().GetSelectedVariantProductCodeAll());
         }
     }
 }

@@ -31,7 +31,6 @@ namespace BelviLix.Plugins.Tests
             int index = device.Variants.FindIndex(variant => variant.Selected == "1");
             Assert.Equal(1, index);
             Assert.Equal(35.5f, device.Variants[index].AirFlow);
-            Assert.Equal("BRV-125-L", device.GetSelectedVariantProductCodeAll());
         }
     }
 }

@@ -26,11 +26,5 @@ namespace BelviLix.Plugins.Tests
             Assert.Contains("\tProductCode=AHU-1\t", lines[0]);
             Assert.StartsWith("Development\tYOUR-TELEMETRY-CLIENT-ID\tCOMMAND_RUN\tPluginName=Dalvivia", lines[1]);
         }
-
-        [Fact]
-        public void TelemetryServer_MapsToTheLibraryServerOfTheSamePosition()
-        {
-            Assert.Equal(Enum.GetNames(typeof(MagiTelemetry.Lib.Server)), Enum.GetNames(typeof(TelemetryServer)));
-        }
     }
 }

@@ -46,7 +46,7 @@ namespace BelviLix.Plugins.AutoCAD
         {
             validateSystems = false;
             AhuProject projectSkeleton = new AhuProject();
-            PluginAhu ahu = new PluginAhu() { CustomerData = customerData };
+            PluginAhu ahu = new PluginAhu();
             projectSkeleton.Ahus.Add(ahu);
             if (MagiComUtils.GetMagiComUtilsInstance().IsBelviLixLoaded(BelviLixVersionWithDuctData))
             {
@@ -213,7 +213,6 @@ namespace BelviLix.Plugins.AutoCAD
                 {
                     return;
                 }
-                ahu.CustomerData = customerData;
                 BelviLixMgr.InsertAhu(point.Value, ahu, customerData);
             }
         }

@@ -27,7 +27,7 @@ namespace BelviLix.Plugins.AutoCAD
             FileInfo configuration = new FileInfo(Path.Combine(this.PluginFolder, loggingConfigurationFileName));
             if (configuration.Exists)
             {
-                XmlConfigurator.ConfigureAndWatch(LogManager.GetRepository(GetType().Assembly), configuration);
+                XmlConfigurator.Configure(LogManager.GetRepository(GetType().Assembly), configuration);
             }
             this.Log = LogManager.GetLogger(GetType());
         }

@@ -12,7 +12,6 @@ namespace BelviLix.Plugins.UI
         {
             InitializeComponent();
             Title = applicationName;
-            AirFlow = airFlow;
             AirFlowBox.Text = airFlow.ToString(CultureInfo.CurrentCulture);
         }
 
@@ -34,11 +33,6 @@ namespace BelviLix.Plugins.UI
             UserCode = UserCodeBox.Text;
             AirFlow = airFlow;
             DialogResult = true;
-        }
-
-        private void CancelButton_Click(object sender, RoutedEventArgs e)
-        {
-            DialogResult = false;
         }
     }
 }

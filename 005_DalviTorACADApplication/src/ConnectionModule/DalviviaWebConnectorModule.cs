@@ -29,7 +29,7 @@ namespace BelviLix.Plugins.Dalvivia.ConnectionModule
         /// </summary>
         public AhuProject OpenDimensioningSoftware(AhuProject projectIn, CustomerData customerData, ConnectionMode mode, out bool? ifUserCancelled)
         {
-            string url = string.Format("{0}?session={1}&mode={2}&api={3}", customerData.WebApplicationUrl, customerData.SessionGuid, mode, Uri.EscapeDataString(customerData.ApiUrl ?? string.Empty));
+            string url = string.Format("{0}?session={1}&mode={2}&api={3}", customerData.WebApplicationUrl, customerData.SessionGuid, mode, Uri.EscapeDataString(customerData.ApiUrl));
             WebConnectorView view = new WebConnectorView(this.pluginName, url, XmlSerializeUtils.SerializeObject(projectIn, this.knownTypes));
             bool completed = (view.ShowDialog() == true) && !string.IsNullOrEmpty(view.Output);
             ifUserCancelled = (mode == ConnectionMode.UpdateFromAutoCAD) ? completed : !completed;

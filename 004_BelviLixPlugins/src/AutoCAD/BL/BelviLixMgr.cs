@@ -65,9 +65,7 @@ namespace BelviLix.Plugins.AutoCAD.BL
                 BelviLixAhu ahu;
                 if (unit.Data.TryGetValue(customerData.Customer, out data))
                 {
-                    PluginAhu pluginAhu = XmlSerializeUtils.DeserializeObject<PluginAhu>(data);
-                    pluginAhu.CustomerData = customerData;
-                    ahu = pluginAhu;
+                    ahu = XmlSerializeUtils.DeserializeObject<PluginAhu>(data);
                 }
                 else if (!onlyCustomerUnits)
                 {
@@ -95,12 +93,11 @@ namespace BelviLix.Plugins.AutoCAD.BL
         /// <summary>
         /// Places a unit at the point with its data.
         /// </summary>
-        public static PluginAhu InsertAhu(Point3d position, PluginAhu ahu, CustomerData customerData)
+        public static void InsertAhu(Point3d position, PluginAhu ahu, CustomerData customerData)
         {
             DrawingObject unit = ActiveDocument.Drawing.Add(AhuObjectName, position);
             ahu.Handle = unit.Handle;
             WriteAhu(ahu, customerData);
-            return ahu;
         }
 
         /// <summary>

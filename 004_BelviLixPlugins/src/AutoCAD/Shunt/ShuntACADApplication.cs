@@ -34,12 +34,11 @@ namespace BelviLix.Plugins.AutoCAD.Shunt
         }
 
         /// <summary>
-        /// The plug-in assembly's title, or its name when it has none.
+        /// The plug-in assembly's title.
         /// </summary>
         public string GetAssemblyTitle()
         {
-            AssemblyTitleAttribute title = GetType().Assembly.GetCustomAttribute<AssemblyTitleAttribute>();
-            return string.IsNullOrEmpty(title?.Title) ? GetType().Assembly.GetName().Name : title.Title;
+            return GetType().Assembly.GetCustomAttribute<AssemblyTitleAttribute>().Title;
         }
 
         /// <summary>
@@ -109,7 +108,7 @@ namespace BelviLix.Plugins.AutoCAD.Shunt
                 if (updated != null)
                 {
                     updated.PluginVersion = pluginVersion.ToString();
-                    WriteShunt(selected.Key, updated, selected.Value.PrimaryCircuit?.PipeHandle, selected.Value.SecondaryCircuit?.PipeHandle);
+                    WriteShunt(selected.Key, updated, selected.Value.PrimaryCircuit.PipeHandle, selected.Value.SecondaryCircuit.PipeHandle);
                 }
             });
         }
@@ -122,7 +121,7 @@ namespace BelviLix.Plugins.AutoCAD.Shunt
         {
             Run(() =>
             {
-                List<KeyValuePair<DrawingObject, ShuntUnit>> selected = SelectShunts(prompt, false);
+                List<KeyValuePair<DrawingObject, ShuntUnit>> selected = SelectShunts(prompt);
                 if (selected.Count == 0)
                 {
                     return;
@@ -132,9 +131,9 @@ namespace BelviLix.Plugins.AutoCAD.Shunt
                 int resCode = 0;
                 string resMsg = string.Empty;
                 List<ShuntUnit> results = this.ShuntConnModule.StartRecalculateOperation(pluginVersion, this.CustomerData.ApplicationName, shunts, ref resCode, ref resMsg);
-                for (int i = 0; (results != null) && (i < results.Count) && (i < selected.Count); i++)
+                for (int i = 0; (results != null) && (i < results.Count); i++)
                 {
-                    WriteShunt(selected[i].Key, results[i], shunts[i].PrimaryCircuit?.PipeHandle, shunts[i].SecondaryCircuit?.PipeHandle);
+                    WriteShunt(selected[i].Key, results[i], shunts[i].PrimaryCircuit.PipeHandle, shunts[i].SecondaryCircuit.PipeHandle);
                 }
                 if (resCode != 0)
                 {
@@ -154,7 +153,7 @@ namespace BelviLix.Plugins.AutoCAD.Shunt
                 if (selected.Key != null)
                 {
                     selected.Value.Mirror();
-                    WriteShunt(selected.Key, selected.Value, selected.Value.PrimaryCircuit?.PipeHandle, selected.Value.SecondaryCircuit?.PipeHandle);
+                    WriteShunt(selected.Key, selected.Value, selected.Value.PrimaryCircuit.PipeHandle, selected.Value.SecondaryCircuit.PipeHandle);
                 }
             });
         }
@@ -189,7 +188,7 @@ namespace BelviLix.Plugins.AutoCAD.Shunt
         private T PickCircuit<T>(T circuit, string prompt) where T : Circuit
         {
             PromptSelectionResult selection = this.Editor.GetSelection(prompt);
-            if ((selection.Status != PromptStatus.OK) || (selection.Handles.Count == 0))
+            if (selection.Status != PromptStatus.OK)
             {
                 return null;
             }
@@ -213,7 +212,7 @@ namespace BelviLix.Plugins.AutoCAD.Shunt
         /// </summary>
         private bool ReadPipe(Circuit circuit)
         {
-            Pipe pipe = Pipe.FromObject((circuit == null) ? null : this.Drawing.Find(circuit.PipeHandle));
+            Pipe pipe = Pipe.FromObject(this.Drawing.Find(circuit.PipeHandle));
             if (pipe == null)
             {
                 return false;
@@ -233,7 +232,7 @@ namespace BelviLix.Plugins.AutoCAD.Shunt
             return true;
         }
 
-        private List<KeyValuePair<DrawingObject, ShuntUnit>> SelectShunts(string prompt, bool singleSelection = true)
+        private List<KeyValuePair<DrawingObject, ShuntUnit>> SelectShunts(string prompt)
         {
             List<KeyValuePair<DrawingObject, ShuntUnit>> shunts = new List<KeyValuePair<DrawingObject, ShuntUnit>>();
             PromptSelectionResult selection = this.Editor.GetSelection(prompt);
@@ -244,10 +243,6 @@ namespace BelviLix.Plugins.AutoCAD.Shunt
                 if ((symbol != null) && symbol.Data.TryGetValue(this.CustomerData.XRecordApplicationName, out data))
                 {
                     shunts.Add(new KeyValuePair<DrawingObject, ShuntUnit>(symbol, XmlSerializeUtils.DeserializeObject<ShuntUnit>(data)));
-                }
-                if (singleSelection && (shunts.Count > 0))
-                {
-                    break;
                 }
             }
             if (shunts.Count == 0)

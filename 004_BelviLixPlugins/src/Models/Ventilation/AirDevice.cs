@@ -29,10 +29,6 @@ namespace BelviLix.Plugins.Models.Ventilation
         /// </summary>
         public string GetSelectedVariantProductCodeAll()
         {
-            if (this.Variants.Count == 0)
-            {
-                return string.Empty;
-            }
             return GetProductCodeAll(this.Variants[GetSelectedVariantIndex()].ProductCodes);
         }
 
@@ -46,7 +42,7 @@ namespace BelviLix.Plugins.Models.Ventilation
 
         private static string GetProductCodeAll(List<ProductCode> productCodes)
         {
-            ProductCode code = productCodes?.Find(prodCode => string.Equals(prodCode.Area, "All", StringComparison.CurrentCultureIgnoreCase));
+            ProductCode code = productCodes.Find(prodCode => string.Equals(prodCode.Area, "All", StringComparison.CurrentCultureIgnoreCase));
             return code?.Value ?? string.Empty;
         }
     }

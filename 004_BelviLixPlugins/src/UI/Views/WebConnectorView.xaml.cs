@@ -16,7 +16,7 @@ namespace BelviLix.Plugins.UI.Views
             InitializeComponent();
             Title = title;
             Output = string.Empty;
-            EOControl.WebView.JSInitCode = "window.belvilixInput = " + HttpUtility.JavaScriptStringEncode(input ?? string.Empty, true) + ";";
+            EOControl.WebView.JSInitCode = "window.belvilixInput = " + HttpUtility.JavaScriptStringEncode(input, true) + ";";
             EOControl.WebView.JSExtInvoke += new JSExtInvokeHandler(WebView_JSExtInvokeHandler);
             EOControl.WebView.Url = url;
         }
