@@ -63,11 +63,7 @@ namespace Autodesk.AutoCAD.EditorInput
         {
             string answer = Ask(message);
             LastSelection = (answer == null) ? new List<string>() : answer.Split(new[] { ' ', ',' }, StringSplitOptions.RemoveEmptyEntries).ToList();
-            if (answer == null)
-            {
-                return new PromptSelectionResult() { Status = PromptStatus.Cancel };
-            }
-            return new PromptSelectionResult() { Status = PromptStatus.OK, Handles = LastSelection };
+            return new PromptSelectionResult() { Status = answer == null ? PromptStatus.Cancel : PromptStatus.OK, Handles = LastSelection };
         }
 
         /// <summary>
