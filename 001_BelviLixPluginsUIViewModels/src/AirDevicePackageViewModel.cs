@@ -25,10 +25,10 @@ namespace BelviLix.Plugins.UI.ViewModels
             try
             {
                 // The first device of each class is taken, and only its first variant's airflow is
-                // used as the package total; an empty Variants list throws and is swallowed below,
-                // leaving the airflow as the package already had it.
+                // used as the package total; a device with no variants leaves the airflow as the
+                // package already had it.
                 AirDevice exhaustDevice = devicePackage.Devices.Find(device => device.Class == "dExhaustType");
-                if (exhaustDevice != null)
+                if (exhaustDevice?.Variants.Count > 0)
                 {
                     // The setter writes through to DevicePackage, so this overwrites the stored
                     // ExhaustAirflow rather than only showing it.
@@ -36,7 +36,7 @@ namespace BelviLix.Plugins.UI.ViewModels
                 }
 
                 AirDevice outdoorDeivce = devicePackage.Devices.Find(device => device.Class == "dOutdoorType");
-                if (outdoorDeivce != null)
+                if (outdoorDeivce?.Variants.Count > 0)
                 {
                     OutdoorAirflow = outdoorDeivce.Variants[0].AirFlow;
                 }

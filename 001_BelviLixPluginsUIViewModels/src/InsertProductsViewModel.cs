@@ -184,7 +184,7 @@ namespace BelviLix.Plugins.UI.ViewModels
                     // is lost in display.
                     return (float)((AirDeviceInstance)Instance).AirFlow;
                 }
-                return Product.Variants[Product.GetSelectedVariantIndex()].AirFlow;
+                return Product?.Variants[Product.GetSelectedVariantIndex()].AirFlow ?? 0;
             }
             set
             {
@@ -204,7 +204,7 @@ namespace BelviLix.Plugins.UI.ViewModels
                 {
                     return Instance.UserCode;
                 }
-                return Product.Variants[Product.GetSelectedVariantIndex()].UserCode;
+                return Product?.Variants[Product.GetSelectedVariantIndex()].UserCode;
             }
             set
             {
@@ -224,7 +224,7 @@ namespace BelviLix.Plugins.UI.ViewModels
                 {
                     return ((ClimateBeamInstance)Instance).CoolingPower;
                 }
-                if (Product.Variants[Product.GetSelectedVariantIndex()] is ClimateBeamVariant)
+                if (Product?.Variants[Product.GetSelectedVariantIndex()] is ClimateBeamVariant)
                 {
                     return ((ClimateBeamVariant)Product.Variants[Product.GetSelectedVariantIndex()]).CoolingPower;
                 }
@@ -253,7 +253,7 @@ namespace BelviLix.Plugins.UI.ViewModels
                 {
                     return ((ClimateBeamInstance)Instance).HeatingPower;
                 }
-                if (Product.Variants[Product.GetSelectedVariantIndex()] is ClimateBeamVariant)
+                if (Product?.Variants[Product.GetSelectedVariantIndex()] is ClimateBeamVariant)
                 {
                     return ((ClimateBeamVariant)Product.Variants[Product.GetSelectedVariantIndex()]).HeatingPower;
                 }
@@ -280,12 +280,11 @@ namespace BelviLix.Plugins.UI.ViewModels
             {
                 if (Instance != null)
                 {
-                    // Reads the instance Z as stored but the setter stores value / 1000, so
-                    // setting 2500 stores 2.5 and reads back as 2.5; the column is read-only for
-                    // instances, see HeightLevelReadOnly.
-                    return (float)Instance.Position.Z;
+                    // The instance Z is stored as value / 1000, so it is scaled back here; the
+                    // column is read-only for instances, see HeightLevelReadOnly.
+                    return (float)Instance.Position.Z * 1000f;
                 }
-                return Product.Variants[Product.GetSelectedVariantIndex()].Offset;
+                return Product?.Variants[Product.GetSelectedVariantIndex()].Offset ?? 0;
             }
             set
             {
@@ -309,7 +308,7 @@ namespace BelviLix.Plugins.UI.ViewModels
             {
                 MagiDefines.EWA_SystemType sysType = MagiDefines.EWA_SystemType.SE_UNKNOWN;
 
-                switch (Product.Class)
+                switch (Product?.Class)
                 {
                     case "dSupplyType":
                         sysType = MagiDefines.EWA_SystemType.SE_SUPPLY;
@@ -331,6 +330,8 @@ namespace BelviLix.Plugins.UI.ViewModels
                             sys.SystemTypeID == MagiDefines.EWA_SystemType.SE_EXTRACT);
                         systems.Add(new BelviLixProjectSystem(System.String.Empty, System.String.Empty, MagiDefines.EWA_SystemType.SE_UNKNOWN, System.String.Empty));
                         return systems;
+                    // The placeholder row of an unknown product takes no system either.
+                    case null:
                     case "dFireDamperType":
                     case "dFlowDamperType":
                         return new List<BelviLixProjectSystem>() { new BelviLixProjectSystem(System.String.Empty, System.String.Empty, MagiDefines.EWA_SystemType.SE_UNKNOWN, System.String.Empty) };
@@ -351,22 +352,22 @@ namespace BelviLix.Plugins.UI.ViewModels
 
         /// <summary>
         /// Reading this list also writes the first cooling supply system into the cooling and
-        /// heating selections, replacing any earlier choice each time the list is read.
+        /// heating selections that have no system chosen yet.
         /// </summary>
         public List<BelviLixProjectSystem> SupplyPipeSystems
         {
             get
             {
-                List<BelviLixProjectSystem> systems = PipingSystems.FindAll(sys => sys.SystemTypeID == MagiDefines.EWA_SystemType.SE_COOLING_SUPPLY);
+                List<BelviLixProjectSystem> systems = PipingSystems?.FindAll(sys => sys.SystemTypeID == MagiDefines.EWA_SystemType.SE_COOLING_SUPPLY) ?? new List<BelviLixProjectSystem>();
                 if (systems.Count > 0)
                 {
                     // CoolingPower and HeatingPower decide which selections get the default; a
                     // beam with both at zero gets none.
-                    if (IsCoolingDevice)
+                    if (IsCoolingDevice && SelectedCoolingSystem == null)
                     {
                         SelectedCoolingSystem = systems[0];
                     }
-                    if (IsHeatingDevice)
+                    if (IsHeatingDevice && SelectedHeatingSystem == null)
                     {
                         SelectedHeatingSystem = systems[0];
                     }
@@ -382,14 +383,14 @@ namespace BelviLix.Plugins.UI.ViewModels
         {
             get
             {
-                List<BelviLixProjectSystem> systems = PipingSystems.FindAll(sys => sys.SystemTypeID == MagiDefines.EWA_SystemType.SE_COOLING_RETURN);
+                List<BelviLixProjectSystem> systems = PipingSystems?.FindAll(sys => sys.SystemTypeID == MagiDefines.EWA_SystemType.SE_COOLING_RETURN) ?? new List<BelviLixProjectSystem>();
                 if (systems.Count > 0)
                 {
-                    if (IsCoolingDevice)
+                    if (IsCoolingDevice && SelectedCoolingRetSystem == null)
                     {
                         SelectedCoolingRetSystem = systems[0];
                     }
-                    if (IsHeatingDevice)
+                    if (IsHeatingDevice && SelectedHeatingRetSystem == null)
                     {
                         SelectedHeatingRetSystem = systems[0];
                     }
@@ -435,7 +436,7 @@ namespace BelviLix.Plugins.UI.ViewModels
                 }
                 else
                 {
-                    string systemId = Product.Variants[Product.GetSelectedVariantIndex()].SystemId;
+                    string systemId = Product?.Variants[Product.GetSelectedVariantIndex()].SystemId;
                     if (systemId == null || systemId == System.String.Empty) return null;
                     return Systems.Find(system => system.ID == systemId);
                 }
@@ -567,7 +568,7 @@ namespace BelviLix.Plugins.UI.ViewModels
         /// </summary>
         private BelviLixProjectSystem GetSelectedPipeSystem(MagiDefines.EWA_SystemType sysType, bool isCooling)
         {
-            if (Product.Variants[Product.GetSelectedVariantIndex()] is ClimateBeamVariant)
+            if (Product?.Variants[Product.GetSelectedVariantIndex()] is ClimateBeamVariant)
             {
                 var beam = (ClimateBeamVariant)Product.Variants[Product.GetSelectedVariantIndex()];
                 switch (sysType)
