@@ -64,7 +64,7 @@ namespace BrataTo.ACADApplication
                 this.CustomerData.WebApplicationUrl = "https://ahu-portal.example/TabDialogs/ProjectInformation.aspx";
 
 
-                bool testMode = true; // Set to false for live service point usage
+                bool testMode = false; // Set to true for a local development server
                 bool live = true;
 
                 if (testMode)
