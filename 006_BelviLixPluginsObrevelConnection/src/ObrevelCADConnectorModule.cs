@@ -47,16 +47,11 @@ namespace BelviLix.Plugins.Obrevel.ConnectionModule
             if (projectIn.Ahus.Count > 0)
             {
                 ahu = projectIn.Ahus[0];
-                // Every AHU is scanned, so a later unit with a nonzero value replaces an earlier
-                // one; each argument ends up holding the last unit's nonzero value, even though
-                // product_code and ahu_id come from the first unit.
-                foreach (PluginAhu fan in projectIn.Ahus)
-                {
-                    FillIfHaveNoZeroValue(ref supplySFP, fan, "AirFlowSupply_ls");
-                    FillIfHaveNoZeroValue(ref supplyPressure, fan, "PressureDropSupply_Pa");
-                    FillIfHaveNoZeroValue(ref extSFP, fan, "AirFlowExtract_ls");
-                    FillIfHaveNoZeroValue(ref extPressure, fan, "PressureDropExtract_Pa");
-                }
+                // The values come from the same unit as product_code and ahu_id.
+                FillIfHaveNoZeroValue(ref supplySFP, ahu, "AirFlowSupply_ls");
+                FillIfHaveNoZeroValue(ref supplyPressure, ahu, "PressureDropSupply_Pa");
+                FillIfHaveNoZeroValue(ref extSFP, ahu, "AirFlowExtract_ls");
+                FillIfHaveNoZeroValue(ref extPressure, ahu, "PressureDropExtract_Pa");
             }
 
             arguments += revit ? "revitplugin" : "acadplugin";
@@ -87,8 +82,7 @@ namespace BelviLix.Plugins.Obrevel.ConnectionModule
 
         private void FillIfHaveNoZeroValue(ref string value, PluginAhu ahu, string propertyKey)
         {
-            // Values within 0.001 of zero count as unset and leave the previous text in place, so
-            // an argument stays empty when no unit has a nonzero value.
+            // Values within 0.001 of zero count as unset and leave the argument empty.
             if (Math.Abs(ahu.Properties.GetPropertyValue<double>(propertyKey)) > 0.001)
             {
                 // The property is read a second time as a string so that it is passed on in its

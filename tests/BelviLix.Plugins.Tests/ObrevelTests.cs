@@ -45,16 +45,16 @@ namespace BelviLix.Plugins.Tests
         }
 
         [Fact]
-        public void Arguments_TakeTheFirstUnitsIdentity_AndTheLastNonZeroValues()
+        public void Arguments_TakeTheFirstUnitsIdentityAndValues()
         {
             var project = new AhuProject();
-            project.Ahus.Add(Unit("1", "100", "90"));
-            project.Ahus.Add(Unit("2", "200", "0.0001"));
+            project.Ahus.Add(Unit("1", "100", "0.0001"));
+            project.Ahus.Add(Unit("2", "200", "90"));
 
             string arguments = new ArgumentsProbe().Arguments(project, ConnectionMode.Modify);
 
-            Assert.Contains("|product_code=AHU-1|supply_airflow=200|", arguments);
-            Assert.Contains("|extract_airflow=90|", arguments);
+            Assert.Contains("|product_code=AHU-1|supply_airflow=100|", arguments);
+            Assert.Contains("|extract_airflow=|", arguments);
             Assert.EndsWith("|project_file=project-1|ahu_id=1", arguments);
         }
 
