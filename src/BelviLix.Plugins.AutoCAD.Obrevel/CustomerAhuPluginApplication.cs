@@ -105,15 +105,13 @@ namespace BrataTo.ACADApplication
 		{			
 			try
 			{
-                bool ifCreateNotCalled = false;
-                // The base method reports through ifCreateNotCalled whether creation was skipped.
+                bool validateSystems = false;
+                // The base method reports through validateSystems whether duct data was gathered.
                 // That flag is passed on unchanged to the install dialog.
-                var project = this.CommandInsertAhu(ref ifCreateNotCalled, this.CustomerData);
+                var project = this.CommandInsertAhu(ref validateSystems, this.CustomerData);
 
                 //Open task bar and load AHUs
-                bool? newExeProcess = true;
-                // newExeProcess is overwritten by the out parameter, so its initial true value is
-                // never read.
+                bool? newExeProcess;
                 var newProject = connectorModule.OpenDimensioningSoftware(project, this.CustomerData, ConnectionMode.NewProduct, out newExeProcess);
                 // Stop without placing anything if the dimensioning software reported no new
                 // process (false or null), or returned no project or no units. Only a non-empty
@@ -123,7 +121,7 @@ namespace BrataTo.ACADApplication
                     return;
                 }
 
-                ShowInstallDialog(ifCreateNotCalled, this.CustomerData, newProject);
+                ShowInstallDialog(validateSystems, this.CustomerData, newProject);
 			}
 			catch (Exception ex)
 			{
@@ -208,7 +206,7 @@ namespace BrataTo.ACADApplication
             {
 
                 //Open task bar and load AHUs
-                bool? newExeProcess = true;
+                bool? newExeProcess;
                 // Modify mode opens the existing units in the dimensioning software. The result is
                 // checked the same way as for Insert before the post-update step.
                 var newProject = connectorModule.OpenDimensioningSoftware(project, this.CustomerData, ConnectionMode.Modify, out newExeProcess);

@@ -111,16 +111,16 @@ namespace ProSilencerBelviLixPluginForAutoCAD
                 // inserted, so the dialog never opens while an update is pending.
                 if (updater.Check() > 0) return;
                 bool wasSelected = false;
-                DeviceProject dummy = base.CommandInsertDevice(ref wasSelected, CustomerData);
+                DeviceProject projectIn = base.CommandInsertDevice(ref wasSelected, CustomerData);
                 // Starts as true; the dialog reports through this value whether the user confirmed
                 // the selection.
-                bool? hide = true;
+                bool? windowResult = true;
 
-                DeviceProject returnValue = connectorModule.OpenDimensioningSoftware(dummy, CustomerData, ConnectionMode.IFC, ref hide);
+                DeviceProject returnValue = connectorModule.OpenDimensioningSoftware(projectIn, CustomerData, ConnectionMode.IFC, ref windowResult);
                 // Stop when the dialog returned no decision (null), the user did not confirm
                 // (false), or no products came back; only a confirmed, non-empty result is placed
                 // in the drawing.
-                if (!hide.HasValue || (!hide.Value && hide.HasValue) || returnValue == null || returnValue.Devices == null || returnValue.Devices.Count == 0)
+                if (!windowResult.HasValue || !windowResult.Value || returnValue == null || returnValue.Devices == null || returnValue.Devices.Count == 0)
                 {
                     return;
                 }

@@ -14,11 +14,11 @@ namespace BelviLix.Plugins
 			}
 
 			DxfConverter conv = new DxfConverter(dxf);
-			int GmId = conv.ConvertToGmModel(ref stream);
+			int gmId = conv.ConvertToGmModel(ref stream);
 
 			// Rewind so callers read the model from the start.
 			stream.Position = 0;
-			return GmId;
+			return gmId;
 		}
 
 		public static int ToGmModelString(string dxf, out string model)

@@ -19,11 +19,11 @@ namespace BelviLix.Plugins.Obrevel.ConnectionModule
 
         public virtual AhuProject OpenDimensioningSoftware(AhuProject projectIn, CustomerData customerData, BelviLix.Plugins.ViewModels.ConnectionMode mode, out bool? retVal)
         {
-            string fc_InstalledVersionFolder = string.Empty;
+            string installedVersionFolder;
 
             // The folder is joined directly to the file name, so it needs a trailing separator.
-            BelviLix.Plugins.UI.Models.Registry.ReadString(customerData.RegistryFolder + "\\Any Version", "LastInstalledVersionFolder", out fc_InstalledVersionFolder);
-            string programToOpen = fc_InstalledVersionFolder + "DnWin.exe";
+            BelviLix.Plugins.UI.Models.Registry.ReadString(customerData.RegistryFolder + "\\Any Version", "LastInstalledVersionFolder", out installedVersionFolder);
+            string programToOpen = installedVersionFolder + "DnWin.exe";
 
             return OpenDimensioningSoftware(projectIn, customerData, mode, out retVal, programToOpen);
         }
@@ -32,10 +32,10 @@ namespace BelviLix.Plugins.Obrevel.ConnectionModule
         {
             string file = string.Empty;
             string arguments = string.Empty;
-            string supplySFP = string.Empty;
+            string supplyAirflow = string.Empty;
             string supplyPressure = string.Empty;
-            string extSFP = string.Empty;
-            string extPressure = string.Empty;
+            string extractAirflow = string.Empty;
+            string extractPressure = string.Empty;
             char sep = '|';
 
             // With no AHUs, a blank unit supplies the ID and name, so the arguments are still
@@ -48,10 +48,10 @@ namespace BelviLix.Plugins.Obrevel.ConnectionModule
             {
                 ahu = projectIn.Ahus[0];
                 // The values come from the same unit as product_code and ahu_id.
-                FillIfHaveNoZeroValue(ref supplySFP, ahu, "AirFlowSupply_ls");
+                FillIfHaveNoZeroValue(ref supplyAirflow, ahu, "AirFlowSupply_ls");
                 FillIfHaveNoZeroValue(ref supplyPressure, ahu, "PressureDropSupply_Pa");
-                FillIfHaveNoZeroValue(ref extSFP, ahu, "AirFlowExtract_ls");
-                FillIfHaveNoZeroValue(ref extPressure, ahu, "PressureDropExtract_Pa");
+                FillIfHaveNoZeroValue(ref extractAirflow, ahu, "AirFlowExtract_ls");
+                FillIfHaveNoZeroValue(ref extractPressure, ahu, "PressureDropExtract_Pa");
             }
 
             arguments += revit ? "revitplugin" : "acadplugin";
@@ -69,10 +69,10 @@ namespace BelviLix.Plugins.Obrevel.ConnectionModule
                 file = ahu.ParentID;
                 arguments += sep + "product_code=" + ahu.Name;
             }
-            arguments += sep + "supply_airflow=" + supplySFP;
+            arguments += sep + "supply_airflow=" + supplyAirflow;
             arguments += sep + "supply_pressure_drop=" + supplyPressure;
-            arguments += sep + "extract_airflow=" + extSFP;
-            arguments += sep + "extract_pressure_drop=" + extPressure;
+            arguments += sep + "extract_airflow=" + extractAirflow;
+            arguments += sep + "extract_pressure_drop=" + extractPressure;
             arguments += sep + "xml_file=" + xmlFileName;
             arguments += sep + "project_file=" + file;
             arguments += sep + "ahu_id=" + ahu.ID;

@@ -35,10 +35,10 @@ namespace BelviLix.Plugins.UI.ViewModels
                     ExhaustAirflow = exhaustDevice.Variants[0].AirFlow;
                 }
 
-                AirDevice outdoorDeivce = devicePackage.Devices.Find(device => device.Class == "dOutdoorType");
-                if (outdoorDeivce?.Variants.Count > 0)
+                AirDevice outdoorDevice = devicePackage.Devices.Find(device => device.Class == "dOutdoorType");
+                if (outdoorDevice?.Variants.Count > 0)
                 {
-                    OutdoorAirflow = outdoorDeivce.Variants[0].AirFlow;
+                    OutdoorAirflow = outdoorDevice.Variants[0].AirFlow;
                 }
             }
             catch (Exception)
