@@ -199,7 +199,7 @@ namespace DalviTor.ACADApplication
             projectSkeleton.Ahus.Add(ahu);
             // Duct airflows and pressure drops are gathered only when the BelviLix host is loaded
             // at the required level; otherwise the skeleton goes out with no duct data.
-            if (MagiComUtils.GetMagiComUtilsInstance().IsBelviLixLoaded(20130400) == true)
+            if (MagiComUtils.GetMagiComUtilsInstance().IsBelviLixLoaded(BelviLixVersionWithDuctData))
             {
                 try
                 {
@@ -224,7 +224,7 @@ namespace DalviTor.ACADApplication
         public override List<BaseBelviLixAhu> CommandValidateAhu(CustomerData customerData, bool separateInletAndOutlet = false)
         {
             List<BaseBelviLixAhu> ahusInDrawing;
-            if (MagiComUtils.GetMagiComUtilsInstance().IsBelviLixLoaded(20130400) == true)
+            if (MagiComUtils.GetMagiComUtilsInstance().IsBelviLixLoaded(BelviLixVersionWithDuctData))
             {
                 ahusInDrawing = BelviLixMgr.SelectBelviLixAhuOrComponent("Select " + customerData.Customer + " air handling unit", true, customerData, false, separateInletAndOutlet);
 

@@ -5,8 +5,6 @@ using BelviLix.Plugins.Models;
 using BelviLix.Plugins.Siemens.CM;
 using System;
 using System.Collections.Generic;
-using Brush = System.Drawing.Brushes;
-using Image = System.Drawing.Image;
 using Bitmap = System.Drawing.Bitmap;
 using BelviLix.Plugins.AutoCAD.Siemens.Properties;
 

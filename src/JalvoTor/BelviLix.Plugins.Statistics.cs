@@ -75,7 +75,7 @@ namespace JalvoTor {
             // The cast maps by numeric position, so TelemetryServer must keep the same member
             // order and values as the library's Server enum; reordering or inserting members here
             // silently picks a different server.
-            MagiTelemetry.Lib.Server enumServer = (MagiTelemetry.Lib.Server)((int)server);
+            MagiTelemetry.Lib.Server enumServer = (MagiTelemetry.Lib.Server)server;
             MagiTelemetryClient.Initialize(BELVILIX_PLUGINS_STATS_CLIENT_ID, enumServer);
         }
 

@@ -38,8 +38,7 @@ namespace BelviLix.Plugins.ELMEVIK.ConnectionModule
                     shuntView = new CalcProgramView(pluginVersion, applicationName);
                 }
 
-                string opMode = CalcProgramView.OperationModes.Insert;
-                InitShuntSelectionView(inputList, opMode);
+                InitShuntSelectionView(inputList, CalcProgramView.OperationModes.Insert);
                 shuntView.ShowDialog();
                 // An empty output list means the dialog was closed without the web tool sending a
                 // product, which is treated as cancel with no message.
@@ -82,8 +81,7 @@ namespace BelviLix.Plugins.ELMEVIK.ConnectionModule
             }
 
             Shunt updatedShunt = new Shunt();
-            string opMode = CalcProgramView.OperationModes.Update;
-            InitShuntSelectionView(inputList, opMode);
+            InitShuntSelectionView(inputList, CalcProgramView.OperationModes.Update);
             shuntView.ShowDialog();
             try
             {
@@ -130,8 +128,7 @@ namespace BelviLix.Plugins.ELMEVIK.ConnectionModule
                     shuntView = new CalcProgramView(pluginVersion, applicationName);
                 }
 
-                string opMode = CalcProgramView.OperationModes.Recalculate;
-                InitShuntSelectionView(inputList, opMode);
+                InitShuntSelectionView(inputList, CalcProgramView.OperationModes.Recalculate);
                 shuntView.ShowDialog();
                 // Only the first entry is tested for emptiness; later entries are deserialized as
                 // they are.
